@@ -31,6 +31,7 @@ public class DailySpinManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
+			initialize();
 			CheckatStart();
 	}
 	public void CheckatStart()

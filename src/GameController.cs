@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
 public class GameController : Singleton<GameController> {
     public int SelectedRobot = 0;
 	 public int SelectedMission = 1;

@@ -8,11 +8,12 @@ public class LevelUIController : MonoBehaviour {
     public GameObject StoreUI;
 
     /// <summary>
-    /// Never changes from 1 in this class, so only the first stage comes out unlocked.
+    /// Taken from the mission's saved unlock count when the screen starts.
     /// </summary>
     int unlockedLevels = 1;
 	void Start () {
 	
+		unlockedLevels = Singleton<GameController>.Instance.GetUnlockLevels();
 		StartCoroutine(InstantiateStages());
 		print("uk : Level Selection");
 			

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using GUIAnimator;
 public class MissionSelectionUIController : MonoBehaviour {
  
     public Color[] missionhover_color;

@@ -31,8 +31,10 @@ while ((line = Console.ReadLine()) != null) {
 		Send(words);
 		EngineHost.Frame();
 	} else {
+		string scene = EngineHost.LoadedScene;
 		EngineHost.Click(line.Trim());
 		EngineHost.Frame();
+		if (scene != EngineHost.LoadedScene) EngineHost.Frame();
 	}
 	Show();
 }

@@ -127,9 +127,7 @@ namespace UnityEngine {
 		internal bool done;
 	}
 
-	public class YieldInstruction {}
-
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal float seconds;
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
@@ -192,8 +190,6 @@ namespace UnityEngine {
 				if (value != null) value.children.Add(this);
 			}
 		}
-
-		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild (int index) { return children[index]; }
 

@@ -48,8 +48,7 @@ namespace UnityEngine {
 	}
 
 	public class Sprite : Object {
-		public Texture2D texture;
-		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return new Sprite { texture = texture, name = "Sprite" }; }
+		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return new Sprite { name = "Sprite" }; }
 	}
 
 	/// <summary>Missing sound: a blank clip known by its name.</summary>
@@ -186,7 +185,6 @@ namespace UnityEngine {
 	public class AsyncOperation {
 		internal string sceneName;
 		public float progress { get; internal set; }
-		public bool isDone { get { return progress >= 1f; } }
 	}
 
 	public static class Application {

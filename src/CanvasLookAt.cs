@@ -17,8 +17,8 @@ public class CanvasLookAt : MonoBehaviour {
 
 	void RotateThisCanvas() {
 
-		// Falls back to the object named MainCamera when no object has the given tag.
-		if( tag != null  && GameObject.FindWithTag (tag) != null) {
+		// Falls back to the object named MainCamera when the tag is blank or no object has it.
+		if( !string.IsNullOrEmpty(tag)  && GameObject.FindWithTag (tag) != null) {
 			Transform cameraTranform = GameObject.FindWithTag (tag).transform;
 			transform.gameObject.transform.LookAt(cameraTranform.position);
 		}

@@ -146,9 +146,7 @@ public class LeaderBoardManager : MonoBehaviour {
 					isAvatarLoaded = true;
 					UM_GameServiceManager.Instance.Player.LoadSmallPhoto();
 				}
-				// This runs every frame, so the name set in OnPlayerConnected is replaced on the
-				// next frame.
-				PlayerName.text = "Connected";
+				PlayerName.text = UM_GameServiceManager.Instance.Player.Name;
 			} else {
 				PlayerName.text = "Disconnected";
 			}

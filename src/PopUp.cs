@@ -139,6 +139,7 @@ public class PopUp : MonoBehaviour {
 		{
 			IntegrationManager.Instance.UpdateAnalytics("Notification","Click","True",1);
 			Constants.SetTotalCash(100);
+			topBarUI.TotalCashUI();
 			closePopUp();
 		}
 		else if(action.Equals("FreeSpinVideo")){
@@ -183,7 +184,8 @@ public class PopUp : MonoBehaviour {
 	if(GameController.Instance.soundController!=null){
         GameController.Instance.soundController.ButtonClick();
 		}
-		// The object lives 0.2 s longer, and a press in that time runs the action again.
+		// The object lives 0.2 s longer; with the action cleared, a press in that time runs nothing.
+		action = "";
 		Destroy(gameObject,0.2f);
 	}
 }

@@ -41,8 +41,8 @@ public class UIPlayerControl : MonoBehaviour {
 
         if(agent.enabled) {
 
-            // Idle is set only while the remaining distance is strictly between 0.001 and 0.01.
-            if(agent.remainingDistance < 0.01f && agent.remainingDistance > 0.001f) {
+            // Idle is set once the path is planned and the agent is within its stopping distance.
+            if(!agent.pathPending && agent.remainingDistance <= agent.stoppingDistance + 0.01f) {
 
                 anim.SetBool("Idle", true);
                 anim.SetBool("Run", false);

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Sends the newsletter sign-up on Start and stores the country found by reverse geocoding.
@@ -33,18 +34,17 @@ public class WWWFormScore : MonoBehaviour {
 	// Use this for initialization
 	IEnumerator Start () {
 
-		// This only starts a coroutine. The request below does not wait for it, so City is the
-		// country stored on an earlier run, or empty.
-		getGeographicalCoordinates ();
+		// Waits for the country lookup, so City below is the country found on this run, else the
+		// one stored on an earlier run, or empty.
+		yield return getGeographicalCoordinates ();
 
 		// Without both keys, the request goes to the bare URL with no parameters.
 		if (PlayerPrefs.HasKey ("PlayerGPS") && PlayerPrefs.HasKey ("PolicyAgreed")) {
 
 		Email = PlayerPrefs.GetString ("PlayerGPS");
 		Name = Account.ToString();
-		// This always reads the key "Country", even if playerPrefsKey is changed.
-		City = PlayerPrefs.GetString("Country");
-		highscore_url = "http://www.subscribe.example/xee/subscribe.php?name="+WWW.EscapeURL(Name)+"&email="+WWW.EscapeURL(Email)+"&city="+WWW.EscapeURL(City);
+		City = PlayerPrefs.GetString(playerPrefsKey);
+		highscore_url = "https://www.subscribe.example/xee/subscribe.php?name="+WWW.EscapeURL(Name)+"&email="+WWW.EscapeURL(Email)+"&city="+WWW.EscapeURL(City);
 
 		}
 		WWW www = new WWW (highscore_url);
@@ -58,11 +58,12 @@ public class WWWFormScore : MonoBehaviour {
 	}
 	
 
-	public void getGeographicalCoordinates() {
+	public Coroutine getGeographicalCoordinates() {
 		if (Input.location.isEnabledByUser) {
-			StartCoroutine (getGeographicalCoordinatesCoroutine ());
+			return StartCoroutine (getGeographicalCoordinatesCoroutine ());
 		
 	}
+		return null;
 	}
 	IEnumerator getGeographicalCoordinatesCoroutine() {
 
@@ -77,9 +78,8 @@ public class WWWFormScore : MonoBehaviour {
 			Status.text = "Wait Over";
 			maximumWait--;
 		}
-		// Bails out only when the wait ran out and status is Failed. Otherwise lastData is read
-		// whatever the status.
-		if (maximumWait < 1 && Input.location.status == LocationServiceStatus.Failed) {
+		// Bails out unless the service runs: it failed, or it is still initializing after the wait.
+		if (Input.location.status != LocationServiceStatus.Running) {
 			
 			Status.text = "Input location Stop";
 			Input.location.Stop ();
@@ -90,7 +90,7 @@ public class WWWFormScore : MonoBehaviour {
 		float longitude = Input.location.lastData.longitude;
 		Input.location.Stop ();
 
-		WWW reverseGeocode =new WWW ("http://maps.googleapis.com/maps/api/geocode/xml?latlng="+latitude+","+longitude+"&sensor=true");	
+		WWW reverseGeocode =new WWW ("http://maps.googleapis.com/maps/api/geocode/xml?latlng="+latitude.ToString(CultureInfo.InvariantCulture)+","+longitude.ToString(CultureInfo.InvariantCulture)+"&sensor=true");	
 		yield return reverseGeocode;
 		if(reverseGeocode.error != null){
 			Status.text = reverseGeocode.error;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -128,7 +129,7 @@ public class JobTests : World {
 		PlayerPrefs.SetInt("TotalCash", 2500);
 		Menu();
 		PopUp("MissilePack0");
-		Click("PopUpButton");
+		Click("PopUpButton", "PopUpButton");
 		Assert.Equal("500", Text("TotalCash"));
 		Assert.Equal(6, Constants.GetTotalMissile());
 		Wait(0.3f);
@@ -223,7 +224,7 @@ public class JobTests : World {
 		Assert.True(Logged("score 100 submitted to leaderboard_high_score"));
 		Assert.True(Logged("leaderboard leaderboard_high_score: "));
 		EngineHost.RunFrames(2);
-		Assert.Equal("Connected", Text("PlayerName"));
+		Assert.Equal(UM_GameServiceManager.Instance.Player.Name, Text("PlayerName"));
 		Assert.NotNull(Find<Image>("PlayerIcon").overrideSprite);
 		Click("ResetAchievements");
 		Find<LeaderBoardManager>("LeaderBoard").SubmitAchievement("first_kill", true, 50);
@@ -234,11 +235,14 @@ public class JobTests : World {
 	}
 
 	[Fact]
-	public void SignUpSendsTheStoredCountryAndStoresTheGeocodedOne () {
+	public void SignUpSendsOverHttpsTheCountryGeocodedOnThisStart () {
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		string signUps = WithWebServices("48.85,2.35");
+		CultureInfo.CurrentCulture = culture;
 		Assert.Equal("FR", PlayerPrefs.GetString("Country"));
 		Assert.Equal("Coutry FR", Text("Status"));
-		Assert.Contains("name=Melvovel email=ana@example.org city=DE", signUps);
+		Assert.Contains("name=Melvovel email=ana@example.org city=FR", signUps);
 	}
 
 	[Fact]

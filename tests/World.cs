@@ -75,11 +75,12 @@ public abstract class World : IDisposable {
 
 	/// <summary>Starts the menu with the web stand-in as proxy and the location set; returns the sign-ups it recorded.</summary>
 	protected static string WithWebServices (string location) {
-		string file = Path.GetTempFileName();
-		WebApplication web = WebServices.Build("http://127.0.0.1:0", file);
+		string file = Path.GetTempFileName(), certificate = Path.GetTempFileName();
+		WebApplication web = WebServices.Build("http://127.0.0.1:0", file, certificate);
 		web.StartAsync().Wait();
 		try {
-			Environment.SetEnvironmentVariable("http_proxy", web.Urls.First());
+			Environment.SetEnvironmentVariable("http_proxy", web.Urls.First(u => u.StartsWith("http:")));
+			Environment.SetEnvironmentVariable("DEVICE_TRUSTED_CERT", certificate);
 			Environment.SetEnvironmentVariable("DEVICE_LOCATION", location);
 			PlayerPrefs.SetString("PlayerGPS", "ana@example.org");
 			PlayerPrefs.SetInt("PolicyAgreed", 1);
@@ -90,6 +91,7 @@ public abstract class World : IDisposable {
 		} finally {
 			web.StopAsync().Wait();
 			File.Delete(file);
+			File.Delete(certificate);
 		}
 	}
 

@@ -311,6 +311,7 @@ namespace UnityEngine {
 				if (c.done || c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
 				WWW www = c.wait as WWW;
 				if (www != null) www.WaitDone();
+				else if (c.wait is Coroutine) { if (!((Coroutine)c.wait).done) continue; }
 				else if (c.wait is WaitForSeconds ? Time.time < c.until - 0.0001f : frameCount <= c.frame) continue;
 				Step(c);
 			}

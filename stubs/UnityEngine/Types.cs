@@ -79,17 +79,19 @@ namespace UnityEngine {
 
 	public class Collider : Component {}
 
-	/// <summary>Moves its object toward the destination at a steady speed, braking over the last stretch.</summary>
+	/// <summary>Moves its object straight toward the destination at a steady speed, stopping at stoppingDistance from it.</summary>
 	public class NavMeshAgent : Behaviour {
 		public float speed = 3.5f;
+		public float stoppingDistance;
 		public Vector3 destination { get; set; }
 		public float remainingDistance { get { return (destination - transform.position).magnitude; } }
+		/// <summary>The straight path is planned at once.</summary>
+		public bool pathPending { get { return false; } }
 
 		internal override void Tick () {
 			float d = remainingDistance;
-			if (d < 0.0005f) return;
-			float step = d > 0.06f ? Math.Min(speed * Time.deltaTime, d - 0.05f) : d / 2;
-			transform.position = transform.position + (destination - transform.position) * (step / d);
+			if (d <= stoppingDistance) return;
+			transform.position = transform.position + (destination - transform.position) * (Math.Min(speed * Time.deltaTime, d - stoppingDistance) / d);
 		}
 	}
 

@@ -1,11 +1,15 @@
 // Stand-in for the Unity engine's web requests (WWW, WWWForm) and the device's location service
 // (Input.location). WWW makes a real HTTP GET through the machine's proxy setting (http_proxy); with
-// none set the device has no network and every request ends in an error. The location fix comes from
+// none set the device has no network and every request ends in an error. Besides the system's roots, the
+// device trusts the certificate in the PEM file that DEVICE_TRUSTED_CERT names. The location fix comes from
 // the environment variable DEVICE_LOCATION ("lat,lng"); with none set, location is not enabled by the user.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 
 namespace UnityEngine {
@@ -22,6 +26,7 @@ namespace UnityEngine {
 			if (string.IsNullOrEmpty(proxy)) return Tuple.Create("", "Cannot resolve destination host");
 			try {
 				HttpClientHandler handler = new HttpClientHandler { Proxy = new WebProxy(proxy.Contains("://") ? proxy : "http://" + proxy), UseProxy = true };
+				handler.ServerCertificateCustomValidationCallback = (message, certificate, chain, errors) => Trusted(certificate, errors);
 				using (HttpClient client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) }) {
 					HttpResponseMessage response = await client.GetAsync(url);
 					string body = await response.Content.ReadAsStringAsync();
@@ -29,6 +34,19 @@ namespace UnityEngine {
 				}
 			} catch (Exception e) {
 				return Tuple.Create("", e.Message);
+			}
+		}
+
+		/// <summary>The system's check, else a chain to the device's own trusted certificate; the host name must match.</summary>
+		static bool Trusted (X509Certificate2 certificate, SslPolicyErrors errors) {
+			string file = Environment.GetEnvironmentVariable("DEVICE_TRUSTED_CERT");
+			if (errors == SslPolicyErrors.None) return true;
+			if (errors != SslPolicyErrors.RemoteCertificateChainErrors || string.IsNullOrEmpty(file) || !File.Exists(file)) return false;
+			using (X509Chain chain = new X509Chain()) {
+				chain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+				chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+				chain.ChainPolicy.CustomTrustStore.Add(X509Certificate2.CreateFromPem(File.ReadAllText(file)));
+				return chain.Build(certificate);
 			}
 		}
 

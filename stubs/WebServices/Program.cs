@@ -1,17 +1,29 @@
 // Stand-in for the two web servers that WWWFormScore calls and that can't be reached here: the
 // newsletter sign-up (www.subscribe.example/xee/subscribe.php) and the reverse geocoding service
 // (maps.googleapis.com/maps/api/geocode/xml). It listens on loopback and the game reaches it as its
-// HTTP proxy (http_proxy), so the fixed host names that the game names come here.
-//   dotnet run --project stubs/WebServices -- [url] [sign-ups file]
+// HTTP proxy (http_proxy), so the fixed host names that the game names come here. The sign-up is taken
+// over HTTPS only: a CONNECT through the proxy reaches a TLS side whose certificate, made at each start
+// for www.subscribe.example, is written to the certificate file for the device to trust.
+//   dotnet run --project stubs/WebServices -- [url] [sign-ups file] [certificate file]
 using System;
+using System.Buffers;
 using System.Globalization;
 using System.IO;
+using System.IO.Pipelines;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Connections;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
 
-WebServices.Build(args.Length > 0 ? args[0] : "http://127.0.0.1:8089", args.Length > 1 ? args[1] : "signups.txt").Run();
+WebServices.Build(args.Length > 0 ? args[0] : "http://127.0.0.1:8089", args.Length > 1 ? args[1] : "signups.txt", args.Length > 2 ? args[2] : "webservices.pem").Run();
 
 public static class WebServices {
 
@@ -31,12 +43,19 @@ public static class WebServices {
 		Tuple.Create("AU", "Australia", -43.7, -10.7, 113.3, 153.6)
 	};
 
-	public static WebApplication Build (string url, string signUpsFile) {
+	public static WebApplication Build (string url, string signUpsFile, string certificateFile) {
+		X509Certificate2 certificate = Certificate(certificateFile);
+		Uri proxy = new Uri(url);
+		WebApplication app = null;
 		WebApplicationBuilder builder = WebApplication.CreateBuilder();
 		builder.Logging.ClearProviders();
-		WebApplication app = builder.Build();
-		app.Urls.Add(url);
+		builder.WebHost.ConfigureKestrel(kestrel => {
+			kestrel.Listen(IPAddress.Parse(proxy.Host), proxy.Port, listen => listen.Use(next => Tunnel(next, () => new Uri(app.Urls.First(u => u.StartsWith("https:"))).Port)));
+			kestrel.Listen(IPAddress.Loopback, 0, listen => listen.UseHttps(certificate));
+		});
+		app = builder.Build();
 		app.MapGet("/xee/subscribe.php", (HttpRequest request) => {
+			if (!request.IsHttps) return "sign-ups are taken over https only";
 			string name = request.Query["name"], email = request.Query["email"], city = request.Query["city"];
 			if (string.IsNullOrEmpty(email)) return "no sign-up";
 			string signUp = "name=" + name + " email=" + email + " city=" + city;
@@ -46,6 +65,41 @@ public static class WebServices {
 		});
 		app.MapGet("/maps/api/geocode/xml", (HttpRequest request) => Results.Content(Geocode(request.Query["latlng"]), "application/xml"));
 		return app;
+	}
+
+	/// <summary>A self-signed certificate for the sign-up host, its PEM written to the file.</summary>
+	static X509Certificate2 Certificate (string file) {
+		CertificateRequest request = new CertificateRequest("CN=www.subscribe.example", ECDsa.Create(ECCurve.NamedCurves.nistP256), HashAlgorithmName.SHA256);
+		SubjectAlternativeNameBuilder names = new SubjectAlternativeNameBuilder();
+		names.AddDnsName("www.subscribe.example");
+		request.CertificateExtensions.Add(names.Build());
+		X509Certificate2 certificate = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1));
+		File.WriteAllText(file, certificate.ExportCertificatePem());
+		return certificate;
+	}
+
+	/// <summary>Takes a CONNECT through to the TLS side; any other request goes on to the plain side.</summary>
+	static ConnectionDelegate Tunnel (ConnectionDelegate next, Func<int> tlsPort) {
+		return async connection => {
+			PipeReader input = connection.Transport.Input;
+			ReadResult read = await input.ReadAsync();
+			string head;
+			while (!(head = Encoding.ASCII.GetString(read.Buffer.ToArray())).Contains("\r\n\r\n") && !read.IsCompleted) {
+				input.AdvanceTo(read.Buffer.Start, read.Buffer.End);
+				read = await input.ReadAsync();
+			}
+			if (!head.StartsWith("CONNECT ")) {
+				input.AdvanceTo(read.Buffer.Start);
+				await next(connection);
+				return;
+			}
+			input.AdvanceTo(read.Buffer.GetPosition(head.IndexOf("\r\n\r\n") + 4));
+			using (TcpClient tls = new TcpClient()) {
+				await tls.ConnectAsync(IPAddress.Loopback, tlsPort());
+				await connection.Transport.Output.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n"));
+				await Task.WhenAny(input.CopyToAsync(tls.GetStream()), tls.GetStream().CopyToAsync(connection.Transport.Output));
+			}
+		};
 	}
 
 	static string Geocode (string latlng) {

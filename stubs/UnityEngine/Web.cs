@@ -39,9 +39,9 @@ namespace UnityEngine {
 
 		/// <summary>The system's check, else a chain to the device's own trusted certificate; the host name must match.</summary>
 		static bool Trusted (X509Certificate2 certificate, SslPolicyErrors errors) {
-			string file = Environment.GetEnvironmentVariable("DEVICE_TRUSTED_CERT");
 			if (errors == SslPolicyErrors.None) return true;
-			if (errors != SslPolicyErrors.RemoteCertificateChainErrors || string.IsNullOrEmpty(file) || !File.Exists(file)) return false;
+			string file = Environment.GetEnvironmentVariable("DEVICE_TRUSTED_CERT");
+			if (errors != SslPolicyErrors.RemoteCertificateChainErrors || string.IsNullOrEmpty(file)) return false;
 			using (X509Chain chain = new X509Chain()) {
 				chain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
 				chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;

@@ -84,9 +84,8 @@ public class DailySpinManager : MonoBehaviour {
 				}
 			currentDate = DateTime.Now;
 			
-			long x = Convert.ToInt64(PlayerPrefs.GetString("LastSpin"));
-			DateTime z = DateTime.FromBinary(x);
-			difference = currentDate.Subtract(z);
+			DateTime lastSpin = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("LastSpin")));
+			difference = currentDate.Subtract(lastSpin);
 	}
 
 	void checkForDay(){

@@ -57,8 +57,7 @@ public class CheckDailyBonuns : MonoBehaviour {
 	}
 
 	public int CurrentGiftStatus() {
-		int CurrentGift = PlayerPrefs.GetInt("CurrentGiftCollected",0);
-		return CurrentGift;
+		return PlayerPrefs.GetInt("CurrentGiftCollected",0);
 	}
 
 	/// <summary>
@@ -75,8 +74,6 @@ public class CheckDailyBonuns : MonoBehaviour {
 		totalcashpreviously += reward;
 		PlayerPrefs.SetInt("TotalCash",totalcashpreviously);
 
-		totalcashpreviously = PlayerPrefs.GetInt("TotalCash",0);
-		
 		//if last day who collect
 		if(GiftStatus >= 6) {
 			PlayerPrefs.SetInt("CurrentGiftCollected",0);

@@ -50,7 +50,7 @@ public class LeaderBoardManager : MonoBehaviour {
 
 	void SubmitScore()
 	{	
-		UM_GameServiceManager.Instance.SubmitScore(LeaderBoard, (long)hiScore);
+		UM_GameServiceManager.Instance.SubmitScore(LeaderBoard, hiScore);
 	}
 
 

@@ -16,7 +16,7 @@ public class WWWFormScore : MonoBehaviour {
 	public Text Status;
 
 	
-	string highscore_url = "www.subscribe.example/xee/subscribe.php";
+	string subscribe_url = "www.subscribe.example/xee/subscribe.php";
 		
 	string Email;
 	string City;
@@ -44,10 +44,10 @@ public class WWWFormScore : MonoBehaviour {
 		Email = PlayerPrefs.GetString ("PlayerGPS");
 		Name = Account.ToString();
 		City = PlayerPrefs.GetString(playerPrefsKey);
-		highscore_url = "https://www.subscribe.example/xee/subscribe.php?name="+WWW.EscapeURL(Name)+"&email="+WWW.EscapeURL(Email)+"&city="+WWW.EscapeURL(City);
+		subscribe_url = "https://www.subscribe.example/xee/subscribe.php?name="+WWW.EscapeURL(Name)+"&email="+WWW.EscapeURL(Email)+"&city="+WWW.EscapeURL(City);
 
 		}
-		WWW www = new WWW (highscore_url);
+		WWW www = new WWW (subscribe_url);
 		yield return www;
 		if (www.error != null) {
 			Debug.LogError ("Loading Error" + www.error);
